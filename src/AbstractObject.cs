@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.Events;
 using Mirror;
-using Skill;
 
 /// <summary>
 /// Vital stats that Mirror copies from server to clients.

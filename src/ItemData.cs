@@ -292,3 +292,13 @@ public class RenderTextureSet
     [JsonProperty("texture_data")]
     public TextureData texture_data;
 }
+
+[System.Serializable]
+public class TextureData
+{
+    [JsonProperty("texture_id")]
+    public int texture_id;
+
+    [JsonProperty("texture_transparent")]
+    public string texture_transparent;
+}

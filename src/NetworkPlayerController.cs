@@ -1,6 +1,5 @@
 using UnityEngine;
 using Mirror;
-using UMA.CharacterSystem;
 
 public class NetworkPlayerController : NetworkBehaviour
 {

@@ -1,9 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Newtonsoft.Json;
-using UI.Core;
-using UI.Looting;
-using UI.Merchant;
 using UnityEngine;
 
 /// <summary>
