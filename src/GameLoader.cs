@@ -53,6 +53,8 @@ public class GameLoader : MonoBehaviour
 
         yield return LoadAllItemsWithProgress();
         yield return LoadAllZonesWithProgress();
+        yield return LoadAllRendersWithProgress();
+        yield return LoadAllMeshesWithProgress();
 
         // DataLoadCompleted has no yield, so its body runs at once when called. It returns null,
         // which waits one frame.
