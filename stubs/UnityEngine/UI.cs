@@ -45,7 +45,8 @@ namespace UnityEngine.UI
 
     public class Text : Graphic
     {
-        public string text = "";
+        string value = "";
+        public string text { get => value; set => this.value = value ?? ""; }
     }
 
     public class Image : Graphic { }

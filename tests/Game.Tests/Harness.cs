@@ -76,6 +76,36 @@ public static class Harness
     public static string GreyImage(byte grey) =>
         new string(new[] { 0, 0, 2, 0, 0, 0, 0, 0, 0, 0, 0, 0, 1, 0, 1, 0, 24, 0, grey, grey, grey }.Select(b => (char)b).ToArray());
 
+    public const string SteamId = "76561198000000001";
+
+    /// <summary>
+    /// The game from its start through host/, with or without a signed-in Steam user.
+    /// </summary>
+    public static void StartGame(bool steam)
+    {
+        Environment.SetEnvironmentVariable("STEAM_USER", steam ? "Player1" : null);
+        Environment.SetEnvironmentVariable("STEAM_ID", steam ? SteamId : null);
+        Resources.root = Data;
+        Host.Start();
+    }
+
+    /// <summary>
+    /// Started with Steam and the account holding these characters, until the client signed in.
+    /// </summary>
+    public static void SignIn(params string[] characters)
+    {
+        StartGame(true);
+        GameServer.accounts[SteamId] = characters.Select(c => c.Split('#')).Select(d => new CharacterHandler.CharacterData
+        {
+            Race = d[0], Gender = d[1], Class = d[2], Promotion = "", FirstName = d[3], LastName = d[4], level = int.Parse(d[5])
+        }).ToList();
+        for (int i = 0; i < 600 && !NetworkClient.active; i++) Host.Frame();
+        Host.Wait(0.1f);
+        Assert.True(NetworkClient.active);
+    }
+
+    public static T Find<T>(string name) => GameObject.Find(name).GetComponent<T>();
+
     public static List<string> Logs(LogType type)
     {
         var logs = new List<string>();
