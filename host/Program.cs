@@ -2,7 +2,7 @@
 // frame loop at about 60 frames a second, and turns typed commands into clicks and keys.
 using System;
 using System.Collections.Concurrent;
-using System.Diagnostics;
+using Stopwatch = System.Diagnostics.Stopwatch;
 using System.Globalization;
 using System.Linq;
 using System.Text;
