@@ -5,8 +5,8 @@ using Newtonsoft.Json.Linq;
 using System.Text;
 
 /// <summary>
-/// Rune data with a readable summary; Required* fields are printed, the Requires* fields are never
-/// read here.
+/// Rune data with a readable summary; the Required* fields are printed and checked at creation,
+/// the Requires* fields are never read here.
 /// </summary>
 public class Rune
 {

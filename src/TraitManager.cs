@@ -1058,7 +1058,7 @@ public class TraitManager : MonoBehaviour {
                 Name = "Taint of Madness",
                 Description = "Somewhere in the chaotic web of thoughts constantly burning in your brain, is a link to the divine, allowing you to draw more Mana to fuel your crazed spells and powers.",
                 CreationCost = 10,
-                RequiresSpirit = 50,
+                RequiredSpirit = 50,
                 AppliesEffects = new System.Collections.Generic.List < string >
                 {
                     "Max Mana: + 100",
@@ -1087,7 +1087,7 @@ public class TraitManager : MonoBehaviour {
                 Description = "The old cutpurse taught you to quicken your hands and sharpen your reflexes. His training certainly made you nimbler, but you still bear the scars of his harshest lessons.",
                 CreationCost = 8,
                 RuneCategory = "Apprentice",
-                RequiresDexterity = 40,
+                RequiredDexterity = 40,
                 Granted = new System.Collections.Generic.Dictionary < string, int >
                 {
                     { "Strength", -5 },
@@ -1105,7 +1105,7 @@ public class TraitManager : MonoBehaviour {
                 Name = "Tireless",
                 Description = "With lungs like a bellows, you rarely get tired, and are able to run and exert yourself far longer than average folk can.",
                 CreationCost = 10,
-                RequiresConstitution = 50,
+                RequiredConstitution = 50,
                 AppliesEffects = new System.Collections.Generic.List < string >
                 {
                     "Stamina Recovery Rate: + 20%",
@@ -1119,7 +1119,7 @@ public class TraitManager : MonoBehaviour {
                 Name = "Tough as Nails",
                 Description = "Not only are you tough as nails, you could probably eat a bucket of them for breakfast. You're able to withstand more injury than others.",
                 CreationCost = 10,
-                RequiresConstitution = 50,
+                RequiredConstitution = 50,
                 AppliesEffects = new System.Collections.Generic.List < string >
                 {
                     "Max Health: + 200",
@@ -1177,7 +1177,7 @@ public class TraitManager : MonoBehaviour {
                 Description = "Unlike those who use reason or intellect, you rely on intuition, omens, and signs from the spirit world to guide you. Their voices are loud, and clear, and the signs are there for all to see.",
                 CreationCost = 6,
                 RuneCategory = "Spirit",
-                RequiresSpirit = 40,
+                RequiredSpirit = 40,
                 Granted = new System.Collections.Generic.Dictionary < string, int >
                 {
                     { "Spirit", 5 },
@@ -1205,7 +1205,7 @@ public class TraitManager : MonoBehaviour {
                 Description = "You may never know why you were spared, when that tyrant put your entire village to the sword. Long years of hard service to the Warlord toughened you, but now you've escaped!",
                 CreationCost = 8,
                 RuneCategory = "Apprentice",
-                RequiresConstitution = 40,
+                RequiredConstitution = 40,
                 Granted = new System.Collections.Generic.Dictionary < string, int >
                 {
                     { "Dexterity", -5 },
@@ -1237,7 +1237,7 @@ public class TraitManager : MonoBehaviour {
                 Description = "The Magi of the Conclave came for you in childhood, and you spent thirteen years in strict tutelage. Your intellect has been carefully honed, and you are ready to test it.",
                 CreationCost = 8,
                 RuneCategory = "Apprentice",
-                RequiresIntelligence = 40,
+                RequiredIntelligence = 40,
                 Granted = new System.Collections.Generic.Dictionary < string, int >
                 {
                     { "Constitution", -5 },
