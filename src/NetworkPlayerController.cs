@@ -3,9 +3,13 @@ using Mirror;
 
 public class NetworkPlayerController : NetworkBehaviour
 {
+    // The point the server moves this object toward; it starts where the object stands.
+    private Vector3 destination;
+
     // Start is called before the first frame update
     void Start()
     {
+        destination = transform.position;
     }
 
     /// <summary>
@@ -19,10 +23,12 @@ public class NetworkPlayerController : NetworkBehaviour
     [Command]
     private void cmdMoveRequest(Vector3 location)
     {
+        destination = location;
     }
 
     public void FixedUpdate()
     {
         if (!isServer) { return; }
+        transform.position = Vector3.MoveTowards(transform.position, destination, GetComponent<AbstractObject>().movementSpeed * Time.fixedDeltaTime);
     }
 }
