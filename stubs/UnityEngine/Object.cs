@@ -19,6 +19,8 @@ namespace UnityEngine
             return ReferenceEquals(a, b);
         }
         public static bool operator !=(Object a, Object b) => !(a == b);
+        public override bool Equals(object other) => ReferenceEquals(this, other);
+        public override int GetHashCode() => base.GetHashCode();
         public static implicit operator bool(Object o) => o != null;
 
         public static void Destroy(Object obj)
@@ -111,7 +113,7 @@ namespace UnityEngine
     {
         internal readonly List<Component> components = new List<Component>();
         internal bool keepOnLoad;
-        internal bool inScene;
+        internal bool inScene => transform.parent == null ? EngineLoop.roots.Contains(this) : transform.parent.gameObject.inScene;
         public Transform transform { get; private set; }
         public bool activeSelf { get; internal set; } = true;
         public bool activeInHierarchy => activeSelf && (transform.parent == null ? inScene : transform.parent.gameObject.activeInHierarchy);
@@ -140,11 +142,7 @@ namespace UnityEngine
             components.Insert(0, t);
         }
 
-        internal void AddToScene()
-        {
-            inScene = true;
-            EngineLoop.roots.Add(this);
-        }
+        internal void AddToScene() => EngineLoop.roots.Add(this);
 
         /// <summary>
         /// Takes the object out of the scene, as a prefab asset is: it doesn't run and Find
@@ -152,7 +150,6 @@ namespace UnityEngine
         /// </summary>
         public static GameObject Prefab(GameObject go)
         {
-            go.inScene = false;
             EngineLoop.roots.Remove(go);
             return go;
         }

@@ -49,18 +49,12 @@ namespace UnityEngine
             {
                 Vector3 pos = position, scale = lossyScale;
                 Quaternion rot = rotation;
+                bool inScene = gameObject.inScene;
                 if (parentTransform == null) EngineLoop.roots.Remove(gameObject);
                 else parentTransform.children.Remove(this);
                 parentTransform = value;
-                if (value == null)
-                {
-                    if (gameObject.inScene) EngineLoop.roots.Add(gameObject);
-                }
-                else
-                {
-                    value.children.Add(this);
-                    gameObject.inScene = value.gameObject.inScene;
-                }
+                if (value != null) value.children.Add(this);
+                else if (inScene) EngineLoop.roots.Add(gameObject);
                 position = pos;
                 rotation = rot;
                 localScale = value == null ? scale : Vector3.Divide(scale, value.lossyScale);
