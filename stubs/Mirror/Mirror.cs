@@ -29,7 +29,6 @@ namespace Mirror
     public class NetworkConnectionToClient
     {
         public object authenticationData;
-        public GameObject identity;
 
         public void Send<T>(T message) where T : struct, NetworkMessage => NetworkClient.Receive(message);
     }
@@ -64,7 +63,6 @@ namespace Mirror
         /// </summary>
         public static bool AddPlayerForConnection(NetworkConnectionToClient conn, GameObject player)
         {
-            conn.identity = player;
             if (conn == localConnection) NetworkClient.localPlayer = player;
             return true;
         }

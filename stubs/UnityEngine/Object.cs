@@ -21,7 +21,6 @@ namespace UnityEngine
         public static bool operator !=(Object a, Object b) => !(a == b);
         public override bool Equals(object other) => ReferenceEquals(this, other);
         public override int GetHashCode() => base.GetHashCode();
-        public static implicit operator bool(Object o) => o != null;
 
         public static void Destroy(Object obj)
         {
@@ -117,10 +116,6 @@ namespace UnityEngine
         public Transform transform { get; private set; }
         public bool activeSelf { get; internal set; } = true;
         public bool activeInHierarchy => activeSelf && (transform.parent == null ? inScene : transform.parent.gameObject.activeInHierarchy);
-        public GameObject gameObject => this;
-
-        public GameObject() : this("New Game Object") { }
-
         public GameObject(string name, params Type[] components) : this(name, false)
         {
             Type transformType = components.FirstOrDefault(t => typeof(Transform).IsAssignableFrom(t)) ?? typeof(Transform);

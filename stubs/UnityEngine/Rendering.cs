@@ -36,8 +36,8 @@ namespace UnityEngine
 
         Color Pixel(int x, int y)
         {
-            x = Mathf.Clamp(x, 0, width - 1);
-            y = Mathf.Clamp(y, 0, height - 1);
+            x = System.Math.Clamp(x, 0, width - 1);
+            y = System.Math.Clamp(y, 0, height - 1);
             int i = (y * width + x) * 4;
             return new Color(data[i] / 255f, data[i + 1] / 255f, data[i + 2] / 255f, data[i + 3] / 255f);
         }

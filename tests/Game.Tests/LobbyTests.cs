@@ -24,7 +24,7 @@ public class LobbyTests
         var authenticator = Harness.Find<SteamAuthenticator>("NetworkManager");
         Assert.Equal(Harness.SteamId, authenticator.username);
         Assert.Equal("08a60557fcbec48aa84fec2300c394d6", authenticator.password);
-        Assert.False(GameObject.Find("SteamErrorPanel"));
+        Assert.Null(GameObject.Find("SteamErrorPanel"));
     }
 
     [Fact]
