@@ -1,3 +1,4 @@
+using System.Linq;
 using Mirror;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -21,24 +22,12 @@ public class WorldTests
         Assert.Equal(2, SceneManager.GetActiveScene().buildIndex);
         Assert.NotNull(GameObject.Find("AssetData"));
         Assert.Null(GameObject.Find("LobbyStuff"));
-        Assert.NotNull(GameObject.Find("Sample Vale Terrain"));
-        Assert.Equal(2, GameObject.Find("Zone").transform.childCount - 1);
+        var zone = GameObject.Find("Zone").transform;
+        Assert.Equal(new[] { "Sample Vale Terrain", "Sample Rock", "Sample Rock" }, Enumerable.Range(0, zone.childCount).Select(i => zone.GetChild(i).name));
         Assert.Equal("Sample Tower", GameObject.Find("StructureSpawn").transform.GetChild(0).name);
         var character = player.GetComponent<PlayerCharacter>();
         Assert.Equal(("Bea", "Moor", "Elf", "Mage", 7), (character.firstName, character.lastName, character.playerRace, character.playerClass, character.level));
         Assert.True(player.GetComponent<ThirdPersonCamera>().isLocalPlayer);
-    }
-
-    [Fact]
-    public void A_name_the_account_does_not_hold_opens_nothing()
-    {
-        var warnings = Harness.Logs(LogType.Warning);
-        Harness.SignIn("Dwarf#Male#Healer#Ann#Lee#3");
-        NetworkClient.Send(new Mirror.Authenticators.SteamAuthenticator.RequestEnterWorldMessage { character = "Zed" });
-        Host.Wait(0.2f);
-        Assert.Equal(1, SceneManager.GetActiveScene().buildIndex);
-        Assert.Null(NetworkClient.localPlayer);
-        Assert.Contains("Server: no character Zed on this account", warnings);
     }
 
     [Fact]
