@@ -79,8 +79,8 @@ namespace UnityEngine
         {
             for (Type t = from.GetType(); t != typeof(Component); t = t.BaseType)
                 if (t != typeof(MonoBehaviour))
-                foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                    f.SetValue(to, CopyValue(f.GetValue(from), map));
+                    foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                        f.SetValue(to, CopyValue(f.GetValue(from), map));
         }
 
         static object CopyValue(object v, Dictionary<object, object> map)
@@ -116,6 +116,7 @@ namespace UnityEngine
         public Transform transform { get; private set; }
         public bool activeSelf { get; internal set; } = true;
         public bool activeInHierarchy => activeSelf && (transform.parent == null ? inScene : transform.parent.gameObject.activeInHierarchy);
+
         public GameObject(string name, params Type[] components) : this(name, false)
         {
             Type transformType = components.FirstOrDefault(t => typeof(Transform).IsAssignableFrom(t)) ?? typeof(Transform);
@@ -125,7 +126,10 @@ namespace UnityEngine
                 if (!typeof(Transform).IsAssignableFrom(t)) AddComponent(t);
         }
 
-        internal GameObject(string name, bool unused)
+        /// <summary>
+        /// An object outside the scene with no components yet: Instantiate's copy before it is placed.
+        /// </summary>
+        internal GameObject(string name, bool outsideScene)
         {
             this.name = name;
         }
