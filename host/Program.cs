@@ -75,8 +75,6 @@ public static class Host
         for (int i = 0; i < Math.Max(1, (int)Math.Round(seconds / FrameTime)); i++) Frame();
     }
 
-    static GameObject Active(string name) => EngineLoop.ActiveObjects().FirstOrDefault(g => g.name == name);
-
     static float Number(string s) => float.Parse(s, CultureInfo.InvariantCulture);
 
     /// <summary>
@@ -92,19 +90,19 @@ public static class Host
         {
             case "click":
                 // The button of that name, or else the button whose label reads so.
-                var button = Active(rest)?.GetComponent<Button>() ?? EngineLoop.ActiveObjects().Select(g => g.GetComponent<Button>())
+                var button = GameObject.Find(rest)?.GetComponent<Button>() ?? EngineLoop.ActiveObjects().Select(g => g.GetComponent<Button>())
                     .FirstOrDefault(b => b != null && b.GetComponentsInChildren<Text>().Any(t => t.text == rest));
                 if (button == null) output = "no active button " + rest + "\n";
                 else button.OnPointerClick(new PointerEventData());
                 break;
             case "type":
-                var field = words.Length > 1 ? Active(words[1])?.GetComponent<InputField>() : null;
+                var field = words.Length > 1 ? GameObject.Find(words[1])?.GetComponent<InputField>() : null;
                 if (field == null) output = "no active input field " + rest + "\n";
                 else field.text = string.Join(" ", words.Skip(2));
                 break;
             case "hover":
             case "leave":
-                var target = Active(rest);
+                var target = GameObject.Find(rest);
                 if (target == null) output = "no active object " + rest + "\n";
                 else foreach (var handler in target.GetComponents<MonoBehaviour>())
                 {

@@ -238,9 +238,13 @@ namespace UnityEngine
             Call("Awake");
         }
 
+        // Each script type's message methods, looked up once rather than every frame.
+        static readonly Dictionary<(Type, string), MethodInfo> messages = new Dictionary<(Type, string), MethodInfo>();
+
         internal void Call(string message)
         {
-            var m = GetType().GetMethod(message, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null);
+            if (!messages.TryGetValue((GetType(), message), out var m))
+                messages[(GetType(), message)] = m = GetType().GetMethod(message, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null);
             if (m == null) return;
             try
             {
