@@ -67,9 +67,10 @@ public class SteamManagement : MonoBehaviour
 
         SteamAPI.RunCallbacks();
         
-        if (!userFetched)
+        // The user is fetched once; the connection is retried every five seconds until it is made.
+        if (!userFetched || !NetworkClient.active)
         {
-            FetchSteamUserInfo();
+            if (!userFetched) FetchSteamUserInfo();
             errorPanel.SetActive(false);
             if (!NetworkClient.active)
             {
@@ -140,6 +141,7 @@ public class SteamManagement : MonoBehaviour
                 nm.steamAvatar = tex;
             }
         }
+        userFetched = true;
 
 
     }

@@ -14,7 +14,8 @@ public class LobbyTests
         Host.Wait(1f);
         Assert.Equal("Player1", Harness.Find<Text>("SteamUsername").text);
         Assert.Equal(Harness.SteamId, Harness.Find<Text>("SteamID").text);
-        Assert.Equal(64, Harness.Find<RawImage>("SteamAvatar").texture.width);
+        var avatar = Harness.Find<RawImage>("SteamAvatar").texture;
+        Assert.Equal(64, avatar.width);
         Assert.NotNull(GameObject.Find("LobbyStuff"));
         Assert.False(NetworkClient.active);
 
@@ -25,6 +26,8 @@ public class LobbyTests
         Assert.Equal(Harness.SteamId, authenticator.username);
         Assert.Equal("08a60557fcbec48aa84fec2300c394d6", authenticator.password);
         Assert.Null(GameObject.Find("SteamErrorPanel"));
+        // The user, and so the avatar, is fetched once.
+        Assert.Same(avatar, Harness.Find<RawImage>("SteamAvatar").texture);
     }
 
     [Fact]
