@@ -197,16 +197,16 @@ public class MeshData
     /// The outer array holds one entry per element. Inner array lengths are not checked.
     /// </summary>
     [JsonProperty("mesh_vertices")]
-    public float[][] mesh_vertices;
+    public float[][] mesh_vertices = new float[0][];
 
     [JsonProperty("mesh_normals")]
-    public float[][] mesh_normals;
+    public float[][] mesh_normals = new float[0][];
 
     [JsonProperty("mesh_uv")]
-    public float[][] mesh_uv;
+    public float[][] mesh_uv = new float[0][];
 
     [JsonProperty("mesh_indices")]
-    public int[] mesh_indices;
+    public int[] mesh_indices = new int[0];
 }
 
 /// <summary>

@@ -135,7 +135,8 @@ class SbAssembler : MonoBehaviour
 
         if (targetFile == null)
         {
-            return new MeshFile();
+            // A missing mesh, such as id 0 for a render without one, is an empty mesh.
+            return new MeshFile { mesh_vertices = new(), mesh_normals = new(), mesh_uv = new(), mesh_indices = new(), mesh_extra_indices = new() };
         }
         JObject jsonFile = JObject.Parse(targetFile.text);
 

@@ -213,7 +213,8 @@ internal class ShadowbaneAssembler : MonoBehaviour
         string filepath = ARCANE_DUMP + "MESH/" + fileID + ".json";
         if (!File.Exists(filepath))
         {
-            return new MeshFile();
+            // A missing mesh, such as id 0 for a render without one, is an empty mesh.
+            return new MeshFile { mesh_vertices = new(), mesh_normals = new(), mesh_uv = new(), mesh_indices = new(), mesh_extra_indices = new() };
         }
 
         MeshFile m = new();
@@ -467,8 +468,7 @@ internal class ShadowbaneAssembler : MonoBehaviour
 
         foreach (int comp in r.render_children) {
             var temp = GetRenderJson(comp.ToString());
-            // The mesh is loaded even when the child is then skipped. A missing mesh file yields
-            // empty lists only if its render sets polymesh_id, otherwise it looks up mesh id 0.
+            // The mesh is loaded even when the child is then skipped.
             var tempMesh = GetMeshJson(temp.polymesh_id.ToString());
 
             if (temp.render_has_texture_set)

@@ -9,9 +9,7 @@ public class StructureCache : MonoBehaviour
 {
     public static GameObject CreateStructure(string filePath)
     {
-        // GameObject.Find returns null when "AssetData" is absent, and then GetComponent throws
-        // before the null check below is reached; that check only catches a missing GameLoader.
-        GameLoader g = GameObject.Find("AssetData").GetComponent<GameLoader>();
+        GameLoader g = GameObject.Find("AssetData")?.GetComponent<GameLoader>();
         if (g == null)
         {
             Debug.LogError("No Data Found");
@@ -61,9 +59,8 @@ public class StructureCache : MonoBehaviour
                 continue;
             }
 
-            // Only the first mesh in the set is used, and a missing id gives a null meshData that
-            // throws on the loops below.
-            MeshData meshData = g.Meshes.GetValueOrDefault(result.render_template.template_mesh.mesh_set[0].polymesh_id);
+            // Only the first mesh in the set is used, and a missing id gives an empty mesh.
+            MeshData meshData = g.Meshes.GetValueOrDefault(result.render_template.template_mesh.mesh_set[0].polymesh_id) ?? new MeshData();
 
             Mesh mesh = new Mesh();
             lvl.GetComponent<MeshFilter>().mesh = mesh;
@@ -112,7 +109,7 @@ public class StructureCache : MonoBehaviour
                 // Child renders are looked up without a null check, so a dangling child id throws.
                 RenderData temp1 = g.Renders.GetValueOrDefault(c);
 
-                MeshData meshData2 = g.Meshes.GetValueOrDefault(temp1.render_template.template_mesh.mesh_set[0].polymesh_id);
+                MeshData meshData2 = g.Meshes.GetValueOrDefault(temp1.render_template.template_mesh.mesh_set[0].polymesh_id) ?? new MeshData();
 
                 // Children without a texture set are skipped with no object created.
                 if (temp1.render_has_texture_set)
@@ -180,7 +177,7 @@ public class StructureCache : MonoBehaviour
 
     public static GameObject CreateStatic(string filePath)
     {
-        GameLoader g = GameObject.Find("AssetData").GetComponent<GameLoader>();
+        GameLoader g = GameObject.Find("AssetData")?.GetComponent<GameLoader>();
         if (g == null)
         {
             Debug.LogError("No Data Found");
@@ -198,8 +195,7 @@ public class StructureCache : MonoBehaviour
 
         RenderData result = g.GetComponent<GameLoader>().Renders.GetValueOrDefault(temp.obj_render_object);
 
-        // result is not null-checked, so a missing render id throws here.
-        if (!result.render_has_texture_set)
+        if (result == null || !result.render_has_texture_set)
         {
             return null;
         }
@@ -208,7 +204,7 @@ public class StructureCache : MonoBehaviour
         obj.AddComponent<MeshFilter>();
         obj.AddComponent<MeshRenderer>();
 
-        MeshData meshData = g.GetComponent<GameLoader>().Meshes.GetValueOrDefault(result.render_template.template_mesh.mesh_set[0].polymesh_id);
+        MeshData meshData = g.GetComponent<GameLoader>().Meshes.GetValueOrDefault(result.render_template.template_mesh.mesh_set[0].polymesh_id) ?? new MeshData();
 
         //Create Obj
         Mesh mesh = new Mesh();
@@ -254,7 +250,7 @@ public class StructureCache : MonoBehaviour
         {
             RenderData temp1 = g.Renders.GetValueOrDefault(c);
 
-            MeshData meshData2 = g.Meshes.GetValueOrDefault(temp1.render_template.template_mesh.mesh_set[0].polymesh_id);
+            MeshData meshData2 = g.Meshes.GetValueOrDefault(temp1.render_template.template_mesh.mesh_set[0].polymesh_id) ?? new MeshData();
 
             if (temp1.render_has_texture_set)
             {
@@ -343,8 +339,8 @@ public class StructureCache : MonoBehaviour
     }
 
     /// <summary>
-    /// Two-level LOD: every renderer stays visible until the screen-relative height drops to zero,
-    /// then everything is culled.
+    /// Two-level LOD: every renderer stays visible while the camera is within about
+    /// maxVisibleDistance, then everything is culled.
     /// </summary>
     public static void SetupLod(GameObject gameObject, float maxVisibleDistance = 400f)
     {
@@ -363,17 +359,14 @@ public class StructureCache : MonoBehaviour
 
         LOD[] lods = new LOD[2];
         lods[0] = new LOD(1f, renderers); // Fully visible
-        // A transition of 0 means the empty level is reached only when the object's screen height
-        // falls to zero.
         lods[1] = new LOD(0f, new Renderer[0]); // Hidden after 100%
 
         lodGroup.SetLODs(lods);
         lodGroup.fadeMode = LODFadeMode.None;
         lodGroup.animateCrossFading = false;
-        // Sets the LOD size in local units, which also changes the screen height the transitions
-        // are measured against.
-        lodGroup.size = maxVisibleDistance;
-        // Recomputes bounds from the renderers, which can replace the size set above.
+        // Recomputes bounds from the renderers, then sizes the group by the distance instead: the
+        // full-height transition of the visible level is then crossed at about that distance.
         lodGroup.RecalculateBounds();
+        lodGroup.size = maxVisibleDistance;
     }
 }

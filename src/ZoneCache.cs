@@ -8,7 +8,7 @@ public class ZoneCache : MonoBehaviour
 {
     public GameObject CreateZone(int id)
     {
-        GameLoader g = GameObject.Find("AssetData").GetComponent<GameLoader>();
+        GameLoader g = GameObject.Find("AssetData")?.GetComponent<GameLoader>();
         if (g == null)
         {
             Debug.LogError("No Data Found");
@@ -41,17 +41,17 @@ public class ZoneCache : MonoBehaviour
                 temp3 = StructureCache.CreateStatic(temp2.basic_zone_template_id.ToString());
             }
 
-            // One prop that fails to build aborts the whole zone and returns null, leaving the
-            // root and any props already built in the scene; the message logs the zone id, not the
+            // One prop that fails to build aborts the whole zone and returns null, removing the
+            // root with the props already built under it; the message logs the zone id, not the
             // template id.
             if (temp3 == null)
             {
                 Debug.LogError("No Structure or Static File For: " + id.ToString());
+                Destroy(obj);
                 return null;
             }
             
-            // The prop is not parented to the zone root, so moving the root later does not move
-            // the props.
+            temp3.transform.parent = obj.transform;
             temp3.transform.position = obj.transform.position + new Vector3(temp2.basic_zone_spawn_location[0], temp2.basic_zone_spawn_location[1], temp2.basic_zone_spawn_location[2]);
             // Only yaw is applied, in degrees; any rotation set inside the template is replaced.
             temp3.transform.rotation = Quaternion.Euler(0, temp2.basic_zone_y_rot, 0);

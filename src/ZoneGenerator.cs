@@ -56,9 +56,9 @@ public class ZoneGenerator : MonoBehaviour
         {
             GenerateTerrainObjects(zoneData, transform);
         }
-        catch (Exception)
+        catch (Exception e)
         {
-            Debug.LogError($"Failed To Populate Assets for Zone: {id}.json");
+            Debug.LogError($"Failed To Populate Assets for Zone: {id}.json: {e.Message}");
         }
     }
 
@@ -75,7 +75,7 @@ public class ZoneGenerator : MonoBehaviour
             {
                 // Looked up on every copy; if the loader is absent the whole method stops, not
                 // just this asset.
-                var ld = GameObject.Find("AssetData").GetComponent<GameLoader>();
+                var ld = GameObject.Find("AssetData")?.GetComponent<GameLoader>();
                 if (ld == null)
                 {
                     Debug.Log("NO LOADER FOUND");
@@ -182,6 +182,8 @@ public class ZoneGenerator : MonoBehaviour
 
         // Apply textures to the terrain
         List<TerrainLayer> terrainLayers = new List<TerrainLayer>();
+        // The texture entry of each layer that was created, in the same order.
+        List<List<double>> layerTextures = new List<List<double>>();
         if (zoneData.zone_textures != null)
         {
             for (int i = 0; i < zoneData.zone_textures.Count; i++)
@@ -190,6 +192,7 @@ public class ZoneGenerator : MonoBehaviour
                 if (layer != null)
                 {
                     terrainLayers.Add(layer);
+                    layerTextures.Add(zoneData.zone_textures[i]);
                 }
                 else
                 {
@@ -231,18 +234,17 @@ public class ZoneGenerator : MonoBehaviour
                 float normalizedX = (float)x / (alphaMapResolution - 1);
                 float normalizedY = (float)y / (alphaMapHeight - 1);
 
-                // Get the interpolated height at this location from the terrain data
-                float normalizedHeight = terrainData.GetInterpolatedHeight(normalizedX, normalizedY);
+                // Get the interpolated height at this location from the terrain data; it is in
+                // world units, so it is divided by the height span to match the layer bands
+                float normalizedHeight = terrainData.GetInterpolatedHeight(normalizedX, normalizedY) / terrainData.size.y;
 
                 // We now compute the weight for each layer based on the normalized height.
                 float totalWeight = 0.0f;
                 float[] layerWeights = new float[terrainLayers.Count];
 
-                // Layer i reads zone_textures[i], so this pairing only holds when no layer was
-                // skipped on load; a skipped layer shifts every later one.
                 for (int i = 0; i < terrainLayers.Count; i++)
                 {
-                    List<double> texturePrio = zoneData.zone_textures[i];
+                    List<double> texturePrio = layerTextures[i];
                     // Entry format used here: [0] texture id, [1] min height, [2] max height, [3]
                     // and [4] tile size, [5] maximum alpha.
                     float minHProcent = (float)texturePrio[1];

@@ -122,7 +122,17 @@ namespace UnityEngine
 
         public void SetLODs(LOD[] scenes) => lods = scenes.ToArray();
         public LOD[] GetLODs() => lods.ToArray();
-        public void RecalculateBounds() { }
+
+        /// <summary>
+        /// Sets size to the longest side of the box around the vertices of every renderer in the LODs.
+        /// </summary>
+        public void RecalculateBounds()
+        {
+            var points = lods.SelectMany(l => l.renderers).Where(r => r.GetComponent<MeshFilter>()?.mesh != null)
+                .SelectMany(r => r.GetComponent<MeshFilter>().mesh.vertices.Select(v => r.transform.position + r.transform.rotation * v)).ToList();
+            if (points.Count > 0)
+                size = new[] { points.Max(p => p.x) - points.Min(p => p.x), points.Max(p => p.y) - points.Min(p => p.y), points.Max(p => p.z) - points.Min(p => p.z) }.Max();
+        }
     }
 
     public class Camera : Behaviour

@@ -26,7 +26,7 @@ namespace UnityEngine
         public float[,,] GetAlphamaps(int x, int y, int width, int height) => (float[,,])alphamaps.Clone();
 
         /// <summary>
-        /// The height at normalized coordinates, as the fraction of the height span.
+        /// The height at normalized coordinates, in world units above the terrain's base.
         /// </summary>
         public float GetInterpolatedHeight(float x, float y)
         {
@@ -36,7 +36,7 @@ namespace UnityEngine
             float tx = fx - x0, ty = fy - y0;
             float bottom = heights[y0, x0] + (heights[y0, x1] - heights[y0, x0]) * tx;
             float top = heights[y1, x0] + (heights[y1, x1] - heights[y1, x0]) * tx;
-            return bottom + (top - bottom) * ty;
+            return (bottom + (top - bottom) * ty) * size.y;
         }
     }
 
@@ -57,7 +57,7 @@ namespace UnityEngine
         public float SampleHeight(Vector3 worldPosition)
         {
             Vector3 local = worldPosition - transform.position;
-            return terrainData.GetInterpolatedHeight(local.x / terrainData.size.x, local.z / terrainData.size.z) * terrainData.size.y;
+            return terrainData.GetInterpolatedHeight(local.x / terrainData.size.x, local.z / terrainData.size.z);
         }
     }
 

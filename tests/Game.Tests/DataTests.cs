@@ -88,21 +88,34 @@ public class DataTests
     }
 
     [Fact]
-    public void A_level_or_child_without_texture_set_is_dropped()
+    public void A_level_without_texture_set_is_dropped_and_a_render_whose_mesh_is_missing_is_built_empty()
     {
         string noTexture = "{\"render_template\": {\"template_has_mesh\": true, \"template_mesh\": {\"mesh_set\": [{\"polymesh_id\": 500}]}}, \"render_scale\": [1,1,1], \"render_has_loc\": 0, \"render_loc\": [0,0,0], \"render_children\": [], \"render_has_texture_set\": false, \"render_collides\": false}";
-        Harness.LoadData(Harness.DataWith(new Dictionary<string, string>
+        string root = Harness.DataWith(new Dictionary<string, string>
         {
             ["RENDER/1002.json"] = noTexture,
-            ["COBJECTS/STRUCTURE/101.json"] = "{\"obj_name\": \"Ruin\", \"obj_scale\": [1,1,1], \"obj_render_object\": 1000, \"obj_icon\": 0, \"structure_levels\": [{\"level_value\": 1002}, {\"level_value\": 1000}]}",
-        }));
-        var fromTables = StructureCache.CreateStructure("101");
-        var fromResources = SbAssembler.CreateStructure("101");
+            ["RENDER/1003.json"] = noTexture.Replace("500", "501").Replace("[]", "[1001]").Replace("false,", "true, \"render_texture_set\": [{\"texture_data\": {\"texture_id\": 10, \"texture_transparent\": \"NONE\"}}],"),
+            ["COBJECTS/STRUCTURE/101.json"] = "{\"obj_name\": \"Ruin\", \"obj_scale\": [1,1,1], \"obj_render_object\": 1000, \"obj_icon\": 0, \"structure_levels\": [{\"level_value\": 1002}, {\"level_value\": 1000}, {\"level_value\": 1003}]}",
+            ["COBJECTS/STATIC/201.json"] = "{\"obj_name\": \"Bare Rock\", \"obj_scale\": [1,1,1], \"obj_render_object\": 1003, \"obj_icon\": 0, \"static_collision_detect\": true}",
+        });
+        Harness.LoadData(root);
+        Dump.GetField("ARCANE_DUMP").SetValue(null, root + "/");
+        var structures = new[] { StructureCache.CreateStructure("101"), SbAssembler.CreateStructure("101"), (GameObject)DumpCall("CreateStructure", "101") };
         Harness.Frames(1);
-        Assert.Equal(new[] { "1000" }, Enumerable.Range(0, fromTables.transform.childCount).Select(i => fromTables.transform.GetChild(i).name));
-        Assert.Equal(new[] { "1000" }, Enumerable.Range(0, fromResources.transform.childCount).Select(i => fromResources.transform.GetChild(i).name));
+        foreach (var ruin in structures)
+            Assert.Equal(new[] { "1000", "1003" }, Enumerable.Range(0, ruin.transform.childCount).Select(i => ruin.transform.GetChild(i).name));
         Assert.Null(GameObject.Find("1002"));
+
+        foreach (var rock in new[] { StructureCache.CreateStatic("201"), SbAssembler.CreateStatic("201"), (GameObject)DumpCall("CreateStatic", "201") })
+        {
+            Assert.Empty(rock.GetComponent<MeshFilter>().mesh.vertices);
+            Assert.Equal("1001", rock.transform.GetChild(0).name);
+        }
     }
+
+    static readonly Type Dump = typeof(SbAssembler).Assembly.GetTypes().Single(t => t.GetField("ARCANE_DUMP") != null);
+
+    static object DumpCall(string method, string id) => Dump.GetMethod(method).Invoke(null, new object[] { id });
 
     [Fact]
     public void ZoneCache_places_each_prop_of_the_zone()
@@ -115,6 +128,9 @@ public class DataTests
         var tower = GameObject.Find("Sample Tower");
         Assert.Equal(new Vector3(5, 0, 5), tower.transform.position);
         Assert.Equal(90f, tower.transform.eulerAngles.y, 3);
+        // The props move with the zone's root.
+        zone.transform.position = new Vector3(1, 0, 0);
+        Assert.Equal(new Vector3(6, 0, 5), tower.transform.position);
 
         Assert.Null(cache.CreateZone(99));
         Assert.Contains("No zoneFile Found", errors);
@@ -156,21 +172,27 @@ public class DataTests
         {
             ["TEXTURE/50.tga"] = Harness.GreyImage(191),
             ["TEXTURE/51.tga"] = Harness.GreyImage(0),
+            ["TEXTURE/52.tga"] = Harness.GreyImage(77),
         }));
-        ZoneData Zone(int image) => new ZoneData
+        ZoneData Zone(int image, int firstTexture = 10) => new ZoneData
         {
             zone_name = "Bands", zone_has_terrain_gen = true,
             zone_terrain_gen = new ZoneTerrainGen { terrain_x_size = 10, terrain_z_size = 10, terrain_max_y = 10, terrain_image = image },
-            zone_textures = new List<List<double>> { new List<double> { 10, 0, 1, 1, 1, 1 }, new List<double> { 10, 0.5, 1, 1, 1, 0.5 } },
+            zone_textures = new List<List<double>> { new List<double> { firstTexture, 0.5, 1, 1, 1, 0.5 }, new List<double> { 10, 0, 1, 1, 1, 1 } },
         };
         float[,,] mixed = ZoneGenerator.GenerateTerrainFromZone(Zone(50), 33).GetComponent<Terrain>().terrainData.GetAlphamaps(0, 0, 512, 512);
-        float h = 191 / 255f, a = h, b = (h - 0.5f) / 0.5f * 0.5f;
+        float h = 191 / 255f, a = (h - 0.5f) / 0.5f * 0.5f, b = h;
         Assert.Equal(a / (a + b), mixed[7, 300, 0], 3);
         Assert.Equal(b / (a + b), mixed[7, 300, 1], 3);
 
         float[,,] low = ZoneGenerator.GenerateTerrainFromZone(Zone(51), 33).GetComponent<Terrain>().terrainData.GetAlphamaps(0, 0, 512, 512);
         Assert.Equal(0f, low[7, 300, 0]);
         Assert.Equal(0f, low[7, 300, 1]);
+
+        // A layer whose texture is missing is skipped; the next keeps its own band.
+        float[,,] skipped = ZoneGenerator.GenerateTerrainFromZone(Zone(52, firstTexture: 99), 33).GetComponent<Terrain>().terrainData.GetAlphamaps(0, 0, 512, 512);
+        Assert.Equal(1, skipped.GetLength(2));
+        Assert.Equal(1f, skipped[7, 300, 0]);
     }
 
     [Fact]
@@ -204,15 +226,13 @@ public class DataTests
     public void The_dump_assembler_does_the_same_from_the_ARCANE_DUMP_folder()
     {
         Harness.NewEngine(Harness.DataWith(new Dictionary<string, string>()));
-        Type dump = typeof(SbAssembler).Assembly.GetTypes().Single(t => t.GetField("ARCANE_DUMP") != null);
-        dump.GetField("ARCANE_DUMP").SetValue(null, Harness.Data + "/");
-        object Call(string method, string id) => dump.GetMethod(method).Invoke(null, new object[] { id });
-        AssertAssembled(id => (GameObject)Call("CreateStatic", id), id => (GameObject)Call("CreateItem", id), id => Call("GetRuneJson", id));
+        Dump.GetField("ARCANE_DUMP").SetValue(null, Harness.Data + "/");
+        AssertAssembled(id => (GameObject)DumpCall("CreateStatic", id), id => (GameObject)DumpCall("CreateItem", id), id => DumpCall("GetRuneJson", id));
 
-        var tower = (GameObject)Call("CreateStructure", "100");
+        var tower = (GameObject)DumpCall("CreateStructure", "100");
         Assert.Equal("1001", tower.transform.GetChild(0).GetChild(0).name);
         Assert.True(tower.transform.GetChild(0).GetComponent<MeshCollider>().convex);
-        Assert.Null(Call("CreateStructure", "999"));
+        Assert.Null(DumpCall("CreateStructure", "999"));
     }
 
     static void AssertAssembled(Func<string, GameObject> createStatic, Func<string, GameObject> createItem, Func<string, object> getRune)
