@@ -396,8 +396,7 @@ public class CharacterCreation : MonoBehaviour
                 break;
         }
 
-        // The class shifts stats by 5 up or down. getStatCurrent adds its own class shift on top
-        // of this when the value is displayed.
+        // The class shifts stats by 5 up or down.
         switch (CharacterClass)
         {
             case "Fighter":
@@ -454,8 +453,7 @@ public class CharacterCreation : MonoBehaviour
 
     public void UpdateVisual()
     {
-        // The shown value is the stored stat plus the class shift from getStatCurrent, so it can
-        // differ from what allowed() tests against.
+        // The shown value is the stored stat that allowed() tests against.
         StrengthDisplay.text = "Strength: " + getStatCurrent("Strength").ToString() + " / " + getStatMax("Strength").ToString();
         DexterityDisplay.text = "Dexterity: " + getStatCurrent("Dexterity").ToString() + " / " + getStatMax("Dexterity").ToString();
         ConstitutionDisplay.text = "Constitution: " + getStatCurrent("Constitution").ToString() + " / " + getStatMax("Constitution").ToString();
@@ -478,92 +476,13 @@ public class CharacterCreation : MonoBehaviour
 
 
     /// <summary>
-    /// Returns the stored stat with a per-class shift added. A Fighter with Strength 45 shows 50.
-    /// An unknown stat starts from 0.
+    /// Returns the stored stat, which already holds the class shift. An unknown stat is 0.
     /// </summary>
     int getStatCurrent(string stat)
     {
         int s = 0;
         stats.TryGetValue(stat, out s);
-
-        //adust for character class
-        int i = 0;
-        switch (CharacterClass)
-        {
-            case "Fighter":
-                switch (stat)
-                {
-                    case "Strength":
-                        i += 5;
-                        break;
-                    case "Dexterity":
-                        i -= 5;
-                        break;
-                    case "Constitution":
-                        i += 5;
-                        break;
-                    case "Intelligence":
-                        i -= 5;
-                        break;
-                }
-                break;
-
-            case "Healer":
-                switch (stat)
-                {
-                    case "Strength":
-                        i -= 5;
-                        break;
-                    case "Dexterity":
-                        i -= 5;
-                        break;
-                    case "Constitution":
-                        i += 5;
-                        break;
-                    case "Intelligence":
-                        i += 5;
-                        break;
-                }
-                break;
-
-            case "Mage":
-                switch (stat)
-                {
-                    case "Strength":
-                        i -= 5;
-                        break;
-                    case "Constitution":
-                        i -= 5;
-                        break;
-                    case "Intelligence":
-                        i += 5;
-                        break;
-                    case "Spirit":
-                        i += 5;
-                        break;
-                }
-                break;
-
-            case "Rogue":
-                switch (stat)
-                {
-                    case "Strength":
-                        i -= 5;
-                        break;
-                    case "Dexterity":
-                        i += 5;
-                        break;
-                    case "Constitution":
-                        i -= 5;
-                        break;
-                    case "Intelligence":
-                        i += 5;
-                        break;
-                }
-                break;
-        }
-
-        return s + i;
+        return s;
     }
 
     int getStatMax(string stat)
@@ -611,7 +530,7 @@ public class CharacterCreation : MonoBehaviour
 
     /// <summary>
     /// Empty race and class lists mean no limit. A required stat of 0 is skipped. Stats are the
-    /// last computed values, before the display's class shift.
+    /// last computed values.
     /// </summary>
     public bool allowed(Rune runeData)
     {
@@ -759,9 +678,7 @@ public class CharacterCreation : MonoBehaviour
 
     IEnumerator waitForCreationCompletion()
     {
-        // If there is no object named "NetworkManager", Find returns null and this line throws
-        // before the null check below is reached.
-        SteamAuthenticator x = GameObject.Find("NetworkManager").GetComponent<SteamAuthenticator>();
+        SteamAuthenticator x = GameObject.Find("NetworkManager")?.GetComponent<SteamAuthenticator>();
         if (x != null)
         {
             //clear auth
@@ -795,10 +712,16 @@ public class CharacterCreation : MonoBehaviour
                     spiMod = SpiritMod,
                     availablePoints = AvailablePoints
                 };
-                // If the client is not connected, nothing is sent, but the loop below still waits.
+                // If the client is not connected, nothing is sent and the panel can be closed.
                 if (NetworkClient.active)
                 {
                     NetworkClient.Send(requestObj);
+                }
+                else
+                {
+                    AttemptingCloseButton.SetActive(true);
+                    AttmeptingStausText.text = "No Network Connection";
+                    yield break;
                 }
             }
             catch (Exception)
@@ -827,7 +750,7 @@ public class CharacterCreation : MonoBehaviour
                     yield break;
 
                 case "failed":
-                    AttemptingCloseButton.SetActive(false);
+                    AttemptingCloseButton.SetActive(true);
                     AttmeptingStausText.text = "Creation Failed";
                     yield break;
             }

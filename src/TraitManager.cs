@@ -310,7 +310,7 @@ public class TraitManager : MonoBehaviour {
                 RequiredIntelligence = 40,
                 Granted = new System.Collections.Generic.Dictionary < string, int >
                 {
-                    { "Inteligence", 5 },
+                    { "MaxIntelligence", 5 },
                     { "Intelligence", 5 }
                 }
             }

@@ -1,4 +1,5 @@
 using System.Linq;
+using Mirror;
 using Mirror.Authenticators;
 using UnityEngine;
 using UnityEngine.UI;
@@ -60,7 +61,7 @@ public class CreationTests
         Host.Command("type FirstName Ann");
         Host.Command("type LastName Lee");
         Host.Command("click spirit-");
-        Assert.Equal("Strength: 37 / 110", Shown("StrengthDisplay"));
+        Assert.Equal("Strength: 42 / 110", Shown("StrengthDisplay"));
         Assert.Equal("Spirit: 43 / 100", Shown("SpiritDisplay"));
         Assert.Equal("Avaiable: 15", Shown("AvailableDisplay"));
         Assert.Equal("Ann Lee the Female Dwarf Healer", Shown("InfoText"));
@@ -80,7 +81,7 @@ public class CreationTests
         creation.SwapClass("Mage");
         Assert.Equal(35, creation.stats["Strength"]);
         Assert.Equal(45, creation.stats["Intelligence"]);
-        Assert.Equal("Strength: 30 / 100", Shown("StrengthDisplay"));
+        Assert.Equal("Strength: 35 / 100", Shown("StrengthDisplay"));
 
         for (int i = 0; i < 7; i++) creation.decreaseStat("dexterity");
         Assert.Equal(-5, creation.DexterityMod);
@@ -90,6 +91,9 @@ public class CreationTests
         Assert.Equal(25, creation.AvailablePoints);
         Assert.Equal(40 + 5 + 5, creation.stats["Spirit"]);
         Assert.Equal(105, creation.statsMax["Spirit"]);
+        creation.RuneButton("Clever");
+        Assert.Equal(45 + 5, creation.stats["Intelligence"]);
+        Assert.Equal(105, creation.statsMax["Intelligence"]);
     }
 
     [Fact]
@@ -146,5 +150,20 @@ public class CreationTests
         Assert.Equal("Name Selection Invalid", Shown("AttemptingStatus"));
         Assert.NotNull(GameObject.Find("Close"));
         Assert.Single(GameServer.accounts[Harness.SteamId]);
+
+        // A failure the server reports, and no connection at all, both leave the panel closable.
+        Host.Command("click Close");
+        NetworkServer.RegisterHandler<SteamAuthenticator.CharacterCreateRequestMessage>((conn, msg) => conn.Send(new SteamAuthenticator.CharacterCreateResponseMessage { status = "failed" }));
+        Host.Command("type FirstName Bea");
+        Host.Command("click Create");
+        Host.Command("wait 0.6");
+        Assert.Equal("Creation Failed", Shown("AttemptingStatus"));
+        Assert.NotNull(GameObject.Find("Close"));
+        Host.Command("click Close");
+        NetworkClient.Shutdown();
+        NetworkServer.Shutdown();
+        Host.Command("click Create");
+        Assert.Equal("No Network Connection", Shown("AttemptingStatus"));
+        Assert.NotNull(GameObject.Find("Close"));
     }
 }
