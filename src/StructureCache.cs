@@ -106,8 +106,12 @@ public class StructureCache : MonoBehaviour
 
             foreach (int c in result.render_children)
             {
-                // Child renders are looked up without a null check, so a dangling child id throws.
+                // A dangling child id is skipped, like a child without a texture set.
                 RenderData temp1 = g.Renders.GetValueOrDefault(c);
+                if (temp1 == null)
+                {
+                    continue;
+                }
 
                 MeshData meshData2 = g.Meshes.GetValueOrDefault(temp1.render_template.template_mesh.mesh_set[0].polymesh_id) ?? new MeshData();
 
@@ -249,6 +253,10 @@ public class StructureCache : MonoBehaviour
         foreach (int c in result.render_children)
         {
             RenderData temp1 = g.Renders.GetValueOrDefault(c);
+            if (temp1 == null)
+            {
+                continue;
+            }
 
             MeshData meshData2 = g.Meshes.GetValueOrDefault(temp1.render_template.template_mesh.mesh_set[0].polymesh_id) ?? new MeshData();
 

@@ -94,7 +94,7 @@ public class DataTests
         string root = Harness.DataWith(new Dictionary<string, string>
         {
             ["RENDER/1002.json"] = noTexture,
-            ["RENDER/1003.json"] = noTexture.Replace("500", "501").Replace("[]", "[1001]").Replace("false,", "true, \"render_texture_set\": [{\"texture_data\": {\"texture_id\": 10, \"texture_transparent\": \"NONE\"}}],"),
+            ["RENDER/1003.json"] = noTexture.Replace("500", "501").Replace("[]", "[1001, 1099]").Replace("false,", "true, \"render_texture_set\": [{\"texture_data\": {\"texture_id\": 10, \"texture_transparent\": \"NONE\"}}],"),
             ["COBJECTS/STRUCTURE/101.json"] = "{\"obj_name\": \"Ruin\", \"obj_scale\": [1,1,1], \"obj_render_object\": 1000, \"obj_icon\": 0, \"structure_levels\": [{\"level_value\": 1002}, {\"level_value\": 1000}, {\"level_value\": 1003}]}",
             ["COBJECTS/STATIC/201.json"] = "{\"obj_name\": \"Bare Rock\", \"obj_scale\": [1,1,1], \"obj_render_object\": 1003, \"obj_icon\": 0, \"static_collision_detect\": true}",
         });
