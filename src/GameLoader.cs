@@ -43,10 +43,10 @@ public class GameLoader : MonoBehaviour
     /// </summary>
     private IEnumerator LoadAllData()
     {
-        // Step 1: Load all runes
+        // Load all runes
         yield return LoadAllRunesWithProgress();
 
-        // Step 2: Load all structures
+        // Load all structures
         yield return LoadAllStructuresWithProgress();
 
         yield return LoadAllStaticsWithProgress();
@@ -63,13 +63,13 @@ public class GameLoader : MonoBehaviour
 
     private IEnumerator LoadAllStructuresWithProgress()
     {
-        // 1. Load both sets of structure assets
+        // Load both sets of structure assets
         TextAsset[] assetStructures = Resources.LoadAll<TextAsset>("COBJECTS/ASSETSTRUCTURE");
         // Both folders feed the same dictionary. If two files share a numeric name, Add throws for
         // the later one, which is logged and skipped, so ASSETSTRUCTURE wins over STRUCTURE.
         TextAsset[] baseStructures = Resources.LoadAll<TextAsset>("COBJECTS/STRUCTURE");
 
-        // 2. Merge them into a single list
+        // Merge them into a single list
         List<TextAsset> allStructures = new List<TextAsset>();
         allStructures.AddRange(assetStructures);
         allStructures.AddRange(baseStructures);
@@ -77,7 +77,7 @@ public class GameLoader : MonoBehaviour
         int total = allStructures.Count;
         int loaded = 0;
 
-        // 3. Setup your progress bar
+        // Set up the progress bar
         if (progressBar != null)
         {
             progressBar.minValue = 0;
@@ -86,7 +86,7 @@ public class GameLoader : MonoBehaviour
             progressBar.value = 0;
         }
 
-        // 4. Process each merged structure asset
+        // Process each merged structure asset
         foreach (TextAsset file in allStructures)
         {
             // Yielding before the work gives each file its own frame. For example, 500 files take
@@ -103,10 +103,10 @@ public class GameLoader : MonoBehaviour
                     // throws FormatException, a name outside int range throws OverflowException,
                     // and a duplicate key throws ArgumentException. The catch below handles all
                     // three.
-                    Structures.Add(System.Convert.ToInt32(file.name), structure);
+                    Structures.Add(Convert.ToInt32(file.name), structure);
                 }
             }
-            catch (System.Exception ex)
+            catch (Exception ex)
             {
                 // Only the message is logged, not the stack trace.
                 Debug.LogError($"Error reading structure {file.name}: {ex.Message}");
@@ -278,8 +278,8 @@ public class GameLoader : MonoBehaviour
     private IEnumerator LoadAllRendersWithProgress()
     {
         // This path is relative to the Resources root, outside COBJECTS.
-        TextAsset[] allItems = Resources.LoadAll<TextAsset>("RENDER");
-        int total = allItems.Length;
+        TextAsset[] allRenders = Resources.LoadAll<TextAsset>("RENDER");
+        int total = allRenders.Length;
         int loaded = 0;
 
         if (progressBar != null)
@@ -291,7 +291,7 @@ public class GameLoader : MonoBehaviour
 
         for (int i = 0; i < total; i++)
         {
-            TextAsset file = allItems[i];
+            TextAsset file = allRenders[i];
 
             // Yield to let the progress bar update
             yield return null;
@@ -327,8 +327,8 @@ public class GameLoader : MonoBehaviour
 
     private IEnumerator LoadAllMeshesWithProgress()
     {
-        TextAsset[] allItems = Resources.LoadAll<TextAsset>("MESH");
-        int total = allItems.Length;
+        TextAsset[] allMeshes = Resources.LoadAll<TextAsset>("MESH");
+        int total = allMeshes.Length;
         int loaded = 0;
 
         if (progressBar != null)
@@ -340,7 +340,7 @@ public class GameLoader : MonoBehaviour
 
         for (int i = 0; i < total; i++)
         {
-            TextAsset file = allItems[i];
+            TextAsset file = allMeshes[i];
 
             // Yield to let the progress bar update
             yield return null;
@@ -377,8 +377,8 @@ public class GameLoader : MonoBehaviour
     private IEnumerator LoadAllZonesWithProgress()
     {
         // Zones also come from the Resources root, not from COBJECTS.
-        TextAsset[] allItems = Resources.LoadAll<TextAsset>("CZONE");
-        int total = allItems.Length;
+        TextAsset[] allZones = Resources.LoadAll<TextAsset>("CZONE");
+        int total = allZones.Length;
         int loaded = 0;
 
         if (progressBar != null)
@@ -390,7 +390,7 @@ public class GameLoader : MonoBehaviour
 
         for (int i = 0; i < total; i++)
         {
-            TextAsset file = allItems[i];
+            TextAsset file = allZones[i];
 
             // Yield to let the progress bar update
             yield return null;
