@@ -21,7 +21,7 @@ public class LobbyManager : MonoBehaviour
     public List<CharacterData> characters = new List<CharacterData>();
     public List<GameObject> buttons = new List<GameObject>();
     float rotationSpeed = 50f;
-    float targetX = -38f;
+    float targetY = -38f;
     public Text steamUsername;
     public Text steamClientID;
     public RawImage steamAvatar;
@@ -50,11 +50,11 @@ public class LobbyManager : MonoBehaviour
     {
         if (LobbyStuff.activeSelf)
         {
-            targetX = -38;
+            targetY = -38;
         }
         else if(CreationStuff.activeSelf)
         {
-            targetX = 0;
+            targetY = 0;
         }
          // Euler angles read back in 0 to 360, so 322 is turned into -38 below to move toward -38
          // without swinging the long way round.
@@ -66,17 +66,17 @@ public class LobbyManager : MonoBehaviour
             angles.y -= 360f;
         }
         
-        // Smoothly move the y-angle toward targetX with a constant speed.
-            float newY = Mathf.MoveTowards(angles.y, targetX, rotationSpeed * Time.deltaTime);
+        // Smoothly move the y-angle toward targetY with a constant speed.
+            float newY = Mathf.MoveTowards(angles.y, targetY, rotationSpeed * Time.deltaTime);
         
         Camera.main.transform.localEulerAngles = new Vector3(angles.x, newY, angles.z);
         
-        GameObject netwrkMgr = GameObject.Find("NetworkManager");
-        if (netwrkMgr != null)
+        GameObject networkManager = GameObject.Find("NetworkManager");
+        if (networkManager != null)
         {
-            steamUsername.text = netwrkMgr.GetComponent<SteamAuthenticator>().steamUsername;
-            steamClientID.text = netwrkMgr.GetComponent<SteamAuthenticator>().steamClientID;
-            var avatar = netwrkMgr.GetComponent<SteamAuthenticator>().steamAvatar;
+            steamUsername.text = networkManager.GetComponent<SteamAuthenticator>().steamUsername;
+            steamClientID.text = networkManager.GetComponent<SteamAuthenticator>().steamClientID;
+            var avatar = networkManager.GetComponent<SteamAuthenticator>().steamAvatar;
             if (avatar != null)
             {
                 steamAvatar.texture = avatar;
@@ -84,11 +84,11 @@ public class LobbyManager : MonoBehaviour
 
             // The flag is cleared before the list is rebuilt, so the reload happens once per
             // request.
-            if (netwrkMgr.GetComponent<SteamAuthenticator>().forceReload)
+            if (networkManager.GetComponent<SteamAuthenticator>().forceReload)
             {
-                netwrkMgr.GetComponent<SteamAuthenticator>().forceReload = false;
+                networkManager.GetComponent<SteamAuthenticator>().forceReload = false;
                 characters = new List<CharacterData>();
-                foreach (string character in netwrkMgr.GetComponent<SteamAuthenticator>().loadedCharacters)
+                foreach (string character in networkManager.GetComponent<SteamAuthenticator>().loadedCharacters)
                 {
                     // Each entry is '#'-separated: race, gender, class, promotion, first name,
                     // last name, level.
@@ -118,14 +118,14 @@ public class LobbyManager : MonoBehaviour
         buttons.Clear();
         foreach (var data in characters)
         {
-            var tObj = Instantiate(SelectionButtonTemplate);
-            tObj.transform.GetComponentsInChildren<Text>()[0].text = data.FirstName + " " + data.LastName;
-            tObj.transform.GetComponentsInChildren<Text>()[1].text = data.Race + " : " + data.Class;
-            tObj.transform.GetComponentsInChildren<Text>()[2].text = "Level: " + data.level;
-            tObj.transform.parent = SelectionButtonArea;
-            buttons.Add(tObj);
+            var characterButton = Instantiate(SelectionButtonTemplate);
+            characterButton.transform.GetComponentsInChildren<Text>()[0].text = data.FirstName + " " + data.LastName;
+            characterButton.transform.GetComponentsInChildren<Text>()[1].text = data.Race + " : " + data.Class;
+            characterButton.transform.GetComponentsInChildren<Text>()[2].text = "Level: " + data.level;
+            characterButton.transform.parent = SelectionButtonArea;
+            buttons.Add(characterButton);
             // IndexOf is resolved on click, so the index follows the list as it stands then.
-            tObj.GetComponent<Button>().onClick.AddListener(() =>
+            characterButton.GetComponent<Button>().onClick.AddListener(() =>
             {
                 buttonPress(characters.IndexOf(data));
             });
@@ -161,7 +161,7 @@ public class LobbyManager : MonoBehaviour
     {
         if (characters.Count > id)
         {
-            selectedCharacter = characters.ToArray()[id];
+            selectedCharacter = characters[id];
             updateCharacter();
             playButton.SetActive(true);
         }else
@@ -173,7 +173,7 @@ public class LobbyManager : MonoBehaviour
 
     public void CancelCreation()
     {
-        CharacterCreation creator = this.CreationStuff.GetComponentInChildren<CharacterCreation>();
+        CharacterCreation creator = CreationStuff.GetComponentInChildren<CharacterCreation>();
         creator.Race = "Human";
         creator.Gender = "Male";
         creator.CharacterClass = "Fighter";
