@@ -171,7 +171,7 @@ public class CharacterCreation : MonoBehaviour
     public void calculateStats()
     {
         //setup list of runes to remove since they are no longer valid
-        List<String> toRemove = new List<string>();
+        List<string> toRemove = new List<string>();
         lock (runesLock)
         {
             //Find those runes that are no longer allowed
@@ -239,36 +239,26 @@ public class CharacterCreation : MonoBehaviour
                 // A "Max" key raises the stat's cap; the plain key raises the stat itself.
                 if (runeData.Granted != null)
                 {
-                    int stat = 0;
-                    runeData.Granted.TryGetValue("Strength", out stat);
-                    newStrength += stat;
-                    int stat2 = 0;
-                    runeData.Granted.TryGetValue("MaxStrength", out stat2);
-                    addStrength += stat2;
-                    int stat3 = 0;
-                    runeData.Granted.TryGetValue("Dexterity", out stat3);
-                    newDexterity += stat3;
-                    int stat4 = 0;
-                    runeData.Granted.TryGetValue("MaxDexterity", out stat4);
-                    addDexterity += stat4;
-                    int stat5 = 0;
-                    runeData.Granted.TryGetValue("Constitution", out stat5);
-                    newConstitution += stat5;
-                    int stat6 = 0;
-                    runeData.Granted.TryGetValue("MaxConstitution", out stat6);
-                    addConstitution += stat6;
-                    int stat7 = 0;
-                    runeData.Granted.TryGetValue("Intelligence", out stat7);
-                    newIntelligence += stat7;
-                    int stat8 = 0;
-                    runeData.Granted.TryGetValue("MaxIntelligence", out stat8);
-                    addIntelligence += stat8;
-                    int stat9 = 0;
-                    runeData.Granted.TryGetValue("Spirit", out stat9);
-                    newSpirit += stat9;
-                    int stat10 = 0;
-                    runeData.Granted.TryGetValue("MaxSpirit", out stat10);
-                    addSpirit += stat10;
+                    runeData.Granted.TryGetValue("Strength", out int strength);
+                    newStrength += strength;
+                    runeData.Granted.TryGetValue("MaxStrength", out int maxStrength);
+                    addStrength += maxStrength;
+                    runeData.Granted.TryGetValue("Dexterity", out int dexterity);
+                    newDexterity += dexterity;
+                    runeData.Granted.TryGetValue("MaxDexterity", out int maxDexterity);
+                    addDexterity += maxDexterity;
+                    runeData.Granted.TryGetValue("Constitution", out int constitution);
+                    newConstitution += constitution;
+                    runeData.Granted.TryGetValue("MaxConstitution", out int maxConstitution);
+                    addConstitution += maxConstitution;
+                    runeData.Granted.TryGetValue("Intelligence", out int intelligence);
+                    newIntelligence += intelligence;
+                    runeData.Granted.TryGetValue("MaxIntelligence", out int maxIntelligence);
+                    addIntelligence += maxIntelligence;
+                    runeData.Granted.TryGetValue("Spirit", out int spirit);
+                    newSpirit += spirit;
+                    runeData.Granted.TryGetValue("MaxSpirit", out int maxSpirit);
+                    addSpirit += maxSpirit;
                 }
             }
         }
@@ -678,20 +668,20 @@ public class CharacterCreation : MonoBehaviour
 
     IEnumerator waitForCreationCompletion()
     {
-        SteamAuthenticator x = GameObject.Find("NetworkManager")?.GetComponent<SteamAuthenticator>();
-        if (x != null)
+        SteamAuthenticator authenticator = GameObject.Find("NetworkManager")?.GetComponent<SteamAuthenticator>();
+        if (authenticator != null)
         {
             //clear auth
-            x.characterCreated = false;
-            x.creationStatus = "";
+            authenticator.characterCreated = false;
+            authenticator.creationStatus = "";
 
             //build runes
-            String r = "";
+            string runes = "";
 
             // Runes go out as one string with '#' after each name. Two runes A and B give "A#B#".
-            foreach (string f in runesApplied)
+            foreach (string runeName in runesApplied)
             {
-                r = r + f + "#";
+                runes = runes + runeName + "#";
             }
 
             try
@@ -703,8 +693,8 @@ public class CharacterCreation : MonoBehaviour
                     Class = CharacterClass,
                     FirstName = charFirstName.text,
                     LastName = charLastName.text,
-                    runes = r,
-                    clientID = x.steamClientID,
+                    runes = runes,
+                    clientID = authenticator.steamClientID,
                     strMod = StrengthMod,
                     dexMod = DexterityMod,
                     conMod = ConstitutionMod,
@@ -731,14 +721,14 @@ public class CharacterCreation : MonoBehaviour
 
             // The wait polls every half second and has no time limit; it ends only when the
             // authenticator sets characterCreated.
-            while (x.characterCreated == false)
+            while (authenticator.characterCreated == false)
             {
                 //sleep for a bit
                 yield return new WaitForSeconds(0.5f);
             }
 
             // Any status other than these three ends the wait with the panel left as it is.
-            switch (x.creationStatus)
+            switch (authenticator.creationStatus)
             {
                 case "success":
                     finishCreateCharacter();
