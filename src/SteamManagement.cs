@@ -82,7 +82,7 @@ public class SteamManagement : MonoBehaviour
                 }
                 string username = SteamFriends.GetPersonaName();
                 CSteamID steamID = SteamUser.GetSteamID();
-                SteamAuthenticator steamAuthenticator = nm.gameObject.GetComponent<Mirror.Authenticators.SteamAuthenticator>();
+                SteamAuthenticator steamAuthenticator = nm.gameObject.GetComponent<SteamAuthenticator>();
                 steamAuthenticator.username = steamID.ToString();
                 string combined = username + steamID.ToString() + "8675309";
                 using (var md5 = MD5.Create())
@@ -109,24 +109,24 @@ public class SteamManagement : MonoBehaviour
         if (!steamInitialized)
         {
             Debug.LogWarning("Steam is not initialized.");
-            usernameText.text = $"Steam Is Not Running";
+            usernameText.text = "Steam Is Not Running";
             return;
         }
         if (!SteamUser.BLoggedOn())
         {
             Debug.Log("No User Logged In");
-            usernameText.text = $"Steam Is Not Logged In";
+            usernameText.text = "Steam Is Not Logged In";
             return;
         }
 
         string username = SteamFriends.GetPersonaName();
         CSteamID steamID = SteamUser.GetSteamID();
-        usernameText.text = $"{username}";
+        usernameText.text = username;
         clientIDText.text = steamID.ToString();
 
-        var nm = GameObject.Find("NetworkManager").GetComponent<Mirror.Authenticators.SteamAuthenticator>();
-        nm.steamUsername = username;
-        nm.steamClientID = steamID.ToString();
+        var authenticator = GameObject.Find("NetworkManager").GetComponent<SteamAuthenticator>();
+        authenticator.steamUsername = username;
+        authenticator.steamClientID = steamID.ToString();
 
         int avatarHandle = SteamFriends.GetLargeFriendAvatar(steamID);
         if (avatarHandle != -1 && SteamUtils.GetImageSize(avatarHandle, out uint width, out uint height))
@@ -138,7 +138,7 @@ public class SteamManagement : MonoBehaviour
                 tex.LoadRawTextureData(rgba);
                 tex.Apply();
                 steamIcon.texture = tex;
-                nm.steamAvatar = tex;
+                authenticator.steamAvatar = tex;
             }
         }
         userFetched = true;
