@@ -111,12 +111,8 @@ public class ItemDiscRequirement
     [JsonProperty("restrict")]
     public bool restrict;
 
-    /// <summary>
-    /// The JSON key is "discs", but the field is named classes. Code reading disc restrictions must
-    /// use classes.
-    /// </summary>
     [JsonProperty("discs")]
-    public string[] classes;
+    public string[] discs;
 }
 
 [System.Serializable]
