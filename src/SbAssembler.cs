@@ -156,8 +156,7 @@ class SbAssembler : MonoBehaviour
         newMesh.mesh_vertices = new List<Vector3>();
         newMesh.mesh_normals = new List<Vector3>();
 
-        JArray uvSorter = (JArray)jsonFile["mesh_uv"];
-        foreach (JToken coord in uvSorter)
+        foreach (JToken coord in (JArray)jsonFile["mesh_uv"])
         {
             newMesh.mesh_uv.Add(new Vector2((float)coord[0], (float)coord[1]));
         }
@@ -167,8 +166,7 @@ class SbAssembler : MonoBehaviour
             newMesh.mesh_indices.Add((int)indice);
         }
 
-        JArray extraIndiceSorter = (JArray)jsonFile["mesh_extra_indices"];
-        foreach (JToken extraIndice in extraIndiceSorter)
+        foreach (JToken extraIndice in (JArray)jsonFile["mesh_extra_indices"])
         {
             List<int> toAdd = new List<int>();
             // Only element 2 of each extra index entry is read. Elements 0 and 1 are ignored.
@@ -227,7 +225,7 @@ class SbAssembler : MonoBehaviour
 
         // Each level entry must be an object with a level_value field. The cast throws for any
         // other JSON token.
-        foreach (JToken structure in (IEnumerable<JToken>)jsonFile["structure_levels"])
+        foreach (JToken structure in jsonFile["structure_levels"])
         {
             JObject structObj = (JObject)structure;
             newStructure.structure_levels.Add((int)structObj["level_value"]);
@@ -340,14 +338,14 @@ class SbAssembler : MonoBehaviour
         baseObject.GetComponent<MeshRenderer>().materials = new Material[1] { GetMaterial(parentRenderFile.texture_id, parentRenderFile.texture_transparent) };
 
         //set the location of the render 
-        (baseObject).transform.position = parentRenderFile.render_loc;
+        baseObject.transform.position = parentRenderFile.render_loc;
         
 
         //apply all the children objects
-        foreach (int childRenderFile in parentRenderFile.render_children)
+        foreach (int childRenderID in parentRenderFile.render_children)
         {
             //load the render data for the child 
-            RenderFile childRender = GetRenderJson(childRenderFile.ToString());
+            RenderFile childRender = GetRenderJson(childRenderID.ToString());
 
             //load the mesh data for the child 
             MeshFile childMesh = GetMeshJson(childRender.polymesh_id.ToString());
@@ -357,7 +355,7 @@ class SbAssembler : MonoBehaviour
             if (childRender.render_has_texture_set)
             {
                 //create the child object 
-                GameObject newChild = new GameObject(childRenderFile.ToString());
+                GameObject newChild = new GameObject(childRenderID.ToString());
                 newChild.AddComponent<MeshFilter>();
                 newChild.AddComponent<MeshRenderer>();
 
@@ -656,14 +654,14 @@ class SbAssembler : MonoBehaviour
             baseObject.GetComponent<MeshRenderer>().materials = new Material[1] { GetMaterial(parentRenderFile.texture_id, parentRenderFile.texture_transparent) };
 
             //set the location of the render 
-            (baseObject).transform.position = parentRenderFile.render_loc;
+            baseObject.transform.position = parentRenderFile.render_loc;
 
 
             //apply all the children objects
-            foreach (int childRenderFile in parentRenderFile.render_children)
+            foreach (int childRenderID in parentRenderFile.render_children)
             {
                 //load the render data for the child 
-                RenderFile childRender = GetRenderJson(childRenderFile.ToString());
+                RenderFile childRender = GetRenderJson(childRenderID.ToString());
 
                 //load the mesh data for the child 
                 MeshFile childMesh = GetMeshJson(childRender.polymesh_id.ToString());
@@ -671,7 +669,7 @@ class SbAssembler : MonoBehaviour
                 if (childRender.render_has_texture_set)
                 {
                     //create the child object 
-                    GameObject newChild = new GameObject(childRenderFile.ToString());
+                    GameObject newChild = new GameObject(childRenderID.ToString());
                     newChild.AddComponent<MeshFilter>();
                     newChild.AddComponent<MeshRenderer>();
 
