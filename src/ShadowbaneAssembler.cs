@@ -336,11 +336,11 @@ internal class ShadowbaneAssembler : MonoBehaviour
 
             s.obj_icon = (int)o["obj_icon"];
 
-            foreach (var curr in (IEnumerable<JToken>)o["structure_levels"])
+            foreach (var curr in o["structure_levels"])
             {
-                JObject temp = (JObject)curr;
+                JObject level = (JObject)curr;
 
-                s.structure_levels.Add((int)temp["level_value"]);
+                s.structure_levels.Add((int)level["level_value"]);
             }
 
             if (o["asset_structure_template_id"] != null)
@@ -361,10 +361,8 @@ internal class ShadowbaneAssembler : MonoBehaviour
         if (!File.Exists(filepath))
         {
             Debug.Log("File Not Found");
-            StaticFile temp = new();
             // A fileId of 0 marks a static whose file was not found.
-            temp.fileId = 0;
-            return temp;
+            return new StaticFile { fileId = 0 };
         }
 
         StaticFile s = new();
@@ -394,7 +392,6 @@ internal class ShadowbaneAssembler : MonoBehaviour
     }
 
 
-    /* ITEM SECTION */
     public static ItemFile GetItemJson(string fileID)
     {
         string filepath = ARCANE_DUMP + "COBJECTS/ITEM/" + fileID + ".json";
@@ -432,18 +429,18 @@ internal class ShadowbaneAssembler : MonoBehaviour
     {
         // making a static object
 
-        var str = GetStaticJson(filePath);
+        var staticFile = GetStaticJson(filePath);
         // The Get methods return an empty record rather than null, so a missing file is caught by
         // the texture-flag check below, not here.
-        if (str == null)
+        if (staticFile == null)
             return null;
-        var r = GetRenderJson(str.obj_render_object.ToString());
+        var r = GetRenderJson(staticFile.obj_render_object.ToString());
 
         // Objects whose render has no texture set are never built, even when they have a mesh.
         if (!r.render_has_texture_set)
             return null;
 
-        GameObject emp = new(str.obj_name);
+        GameObject emp = new(staticFile.obj_name);
         emp.AddComponent<MeshFilter>();
         emp.AddComponent<MeshRenderer>();
 
@@ -466,35 +463,35 @@ internal class ShadowbaneAssembler : MonoBehaviour
         // their own, e.g. parent (1,0,0) plus child (0,2,0) gives (1,2,0).
         emp.transform.position = r.render_loc;
 
-        foreach (int comp in r.render_children) {
-            var temp = GetRenderJson(comp.ToString());
+        foreach (int childID in r.render_children) {
+            var childRender = GetRenderJson(childID.ToString());
             // The mesh is loaded even when the child is then skipped.
-            var tempMesh = GetMeshJson(temp.polymesh_id.ToString());
+            var childMesh = GetMeshJson(childRender.polymesh_id.ToString());
 
-            if (temp.render_has_texture_set)
+            if (childRender.render_has_texture_set)
             {
-                GameObject empTemp = new(comp.ToString());
+                GameObject childObject = new(childID.ToString());
 
-                empTemp.AddComponent<MeshFilter>();
-                empTemp.AddComponent<MeshRenderer>();
+                childObject.AddComponent<MeshFilter>();
+                childObject.AddComponent<MeshRenderer>();
 
-                Mesh vizTemp = new();
+                Mesh childViz = new();
 
-                empTemp.GetComponent<MeshFilter>().mesh = vizTemp;
-                vizTemp.vertices = tempMesh.mesh_vertices.ToArray();
-                vizTemp.triangles = tempMesh.mesh_indices.ToArray();
-                vizTemp.uv = tempMesh.mesh_uv.ToArray();
-                vizTemp.normals = tempMesh.mesh_normals.ToArray();
-
-
-                empTemp.GetComponent<MeshRenderer>().materials = new Material[] { GetMaterial(temp.texture_id, temp.texture_transparent) };
+                childObject.GetComponent<MeshFilter>().mesh = childViz;
+                childViz.vertices = childMesh.mesh_vertices.ToArray();
+                childViz.triangles = childMesh.mesh_indices.ToArray();
+                childViz.uv = childMesh.mesh_uv.ToArray();
+                childViz.normals = childMesh.mesh_normals.ToArray();
 
 
+                childObject.GetComponent<MeshRenderer>().materials = new Material[] { GetMaterial(childRender.texture_id, childRender.texture_transparent) };
 
-                empTemp.transform.position = r.render_loc + temp.render_loc;
+
+
+                childObject.transform.position = r.render_loc + childRender.render_loc;
                 // Assigning transform.parent keeps the world position set above, so the summed
                 // location stays in place after parenting.
-                empTemp.transform.parent = emp.transform;
+                childObject.transform.parent = emp.transform;
             }
 
             
@@ -508,29 +505,29 @@ internal class ShadowbaneAssembler : MonoBehaviour
     {
         // making a structure object
 
-        var str = GetStructureJson(filePath);
-        if (str == null)
+        var structureFile = GetStructureJson(filePath);
+        if (structureFile == null)
             return null;
 
-        GameObject str_obj = new(str.obj_name);
+        GameObject structureObject = new(structureFile.obj_name);
         
 
         // A null list means neither structure file existed. Destroy is deferred to the end of the
         // frame, so the object lives until then.
-        if (str.structure_levels == null)
+        if (structureFile.structure_levels == null)
         {
-            Destroy(str_obj);
+            Destroy(structureObject);
             return null;
         }
 
         // Each level value is used directly as a render id, and each level becomes its own child
-        // of str_obj.
-        foreach (var structure in str.structure_levels)
+        // of structureObject.
+        foreach (var levelID in structureFile.structure_levels)
         {
-            GameObject emp = new(structure.ToString());
+            GameObject emp = new(levelID.ToString());
             emp.AddComponent<MeshFilter>();
             emp.AddComponent<MeshRenderer>();
-            var r = GetRenderJson(structure.ToString());
+            var r = GetRenderJson(levelID.ToString());
 
             if (!r.render_has_texture_set)
             {
@@ -552,39 +549,39 @@ internal class ShadowbaneAssembler : MonoBehaviour
 
             emp.transform.position = r.render_loc;
 
-            foreach (int comp in r.render_children)
+            foreach (int childID in r.render_children)
             {
-                var temp = GetRenderJson(comp.ToString());
-                var tempMesh = GetMeshJson(temp.polymesh_id.ToString());
+                var childRender = GetRenderJson(childID.ToString());
+                var childMesh = GetMeshJson(childRender.polymesh_id.ToString());
 
-                if (temp.render_has_texture_set)
+                if (childRender.render_has_texture_set)
                 {
-                    GameObject empTemp = new(comp.ToString());
+                    GameObject childObject = new(childID.ToString());
 
-                    empTemp.AddComponent<MeshFilter>();
-                    empTemp.AddComponent<MeshRenderer>();
+                    childObject.AddComponent<MeshFilter>();
+                    childObject.AddComponent<MeshRenderer>();
 
-                    Mesh vizTemp = new();
+                    Mesh childViz = new();
 
-                    empTemp.GetComponent<MeshFilter>().mesh = vizTemp;
-                    vizTemp.vertices = tempMesh.mesh_vertices.ToArray();
-                    vizTemp.triangles = tempMesh.mesh_indices.ToArray();
-                    vizTemp.uv = tempMesh.mesh_uv.ToArray();
-                    vizTemp.normals = tempMesh.mesh_normals.ToArray();
-
-
-                    empTemp.GetComponent<MeshRenderer>().materials = new Material[] { GetMaterial(temp.texture_id, temp.texture_transparent) };
+                    childObject.GetComponent<MeshFilter>().mesh = childViz;
+                    childViz.vertices = childMesh.mesh_vertices.ToArray();
+                    childViz.triangles = childMesh.mesh_indices.ToArray();
+                    childViz.uv = childMesh.mesh_uv.ToArray();
+                    childViz.normals = childMesh.mesh_normals.ToArray();
 
 
+                    childObject.GetComponent<MeshRenderer>().materials = new Material[] { GetMaterial(childRender.texture_id, childRender.texture_transparent) };
 
-                    empTemp.transform.position = r.render_loc + temp.render_loc;
-                    empTemp.transform.parent = emp.transform;
+
+
+                    childObject.transform.position = r.render_loc + childRender.render_loc;
+                    childObject.transform.parent = emp.transform;
                     // The collider reuses the display mesh, so it must be added after the mesh is
                     // filled. Convex mode makes Unity build a hull around the shape, so concave
                     // parts collide as their hull.
-                    empTemp.AddComponent<MeshCollider>();
-                    empTemp.GetComponent<MeshCollider>().sharedMesh = vizTemp;
-                    empTemp.GetComponent<MeshCollider>().convex = true;
+                    childObject.AddComponent<MeshCollider>();
+                    childObject.GetComponent<MeshCollider>().sharedMesh = childViz;
+                    childObject.GetComponent<MeshCollider>().convex = true;
 
                 }
 
@@ -597,12 +594,12 @@ internal class ShadowbaneAssembler : MonoBehaviour
             emp.GetComponent<MeshCollider>().sharedMesh = viz;
             emp.GetComponent<MeshCollider>().convex = true;
 
-            emp.transform.parent = str_obj.transform;
+            emp.transform.parent = structureObject.transform;
 
         }
 
 
-        return str_obj;
+        return structureObject;
     }
 
     public static GameObject CreateItem(string filepath)
@@ -611,9 +608,7 @@ internal class ShadowbaneAssembler : MonoBehaviour
         if (item == null)
             return null;
 
-        var id = item.obj_render_object;
-
-        var r = GetRenderJson(id.ToString());
+        var r = GetRenderJson(item.obj_render_object.ToString());
         // This check never fires, because GetRenderJson returns a record, not null.
         if (r == null)
             return null;
@@ -641,31 +636,31 @@ internal class ShadowbaneAssembler : MonoBehaviour
             emp.GetComponent<MeshRenderer>().materials = new Material[] { GetMaterial(r.texture_id, r.texture_transparent) };
             emp.transform.position = r.render_loc;
 
-            foreach (int comp in r.render_children)
+            foreach (int childID in r.render_children)
             {
-                var temp = GetRenderJson(comp.ToString());
-                var tempMesh = GetMeshJson(temp.polymesh_id.ToString());
+                var childRender = GetRenderJson(childID.ToString());
+                var childMesh = GetMeshJson(childRender.polymesh_id.ToString());
 
-                if (temp.render_has_texture_set)
+                if (childRender.render_has_texture_set)
                 {
-                    GameObject empTemp = new(comp.ToString());
+                    GameObject childObject = new(childID.ToString());
 
-                    empTemp.AddComponent<MeshFilter>();
-                    empTemp.AddComponent<MeshRenderer>();
+                    childObject.AddComponent<MeshFilter>();
+                    childObject.AddComponent<MeshRenderer>();
 
-                    Mesh vizTemp = new();
+                    Mesh childViz = new();
 
-                    empTemp.GetComponent<MeshFilter>().mesh = vizTemp;
-                    vizTemp.vertices = tempMesh.mesh_vertices.ToArray();
-                    vizTemp.triangles = tempMesh.mesh_indices.ToArray();
-                    vizTemp.uv = tempMesh.mesh_uv.ToArray();
-                    vizTemp.normals = tempMesh.mesh_normals.ToArray();
+                    childObject.GetComponent<MeshFilter>().mesh = childViz;
+                    childViz.vertices = childMesh.mesh_vertices.ToArray();
+                    childViz.triangles = childMesh.mesh_indices.ToArray();
+                    childViz.uv = childMesh.mesh_uv.ToArray();
+                    childViz.normals = childMesh.mesh_normals.ToArray();
 
 
-                    empTemp.GetComponent<MeshRenderer>().materials = new Material[] { GetMaterial(temp.texture_id, temp.texture_transparent) };
+                    childObject.GetComponent<MeshRenderer>().materials = new Material[] { GetMaterial(childRender.texture_id, childRender.texture_transparent) };
                     
-                    empTemp.transform.position = r.render_loc + temp.render_loc;
-                    empTemp.transform.parent = emp.transform;
+                    childObject.transform.position = r.render_loc + childRender.render_loc;
+                    childObject.transform.parent = emp.transform;
                 }
 
             }
