@@ -18,18 +18,18 @@ public class StructureCache : MonoBehaviour
 
         // The id arrives as a string and is parsed, so non-numeric text throws a FormatException
         // rather than returning null.
-        StructureData temp = g.Structures.GetValueOrDefault(System.Convert.ToInt32(filePath));
+        StructureData structure = g.Structures.GetValueOrDefault(System.Convert.ToInt32(filePath));
 
-        if (temp == null)
+        if (structure == null)
         {
             return null;
         }
 
         // The root object is created before levels are checked, so the early return below has to
         // destroy it.
-        GameObject obj = new GameObject(temp.obj_name);
+        GameObject obj = new GameObject(structure.obj_name);
 
-        if(temp.structure_levels == null)
+        if(structure.structure_levels == null)
         {
             Destroy(obj);
             return null;
@@ -37,7 +37,7 @@ public class StructureCache : MonoBehaviour
 
         // Each level becomes a child named after its render id; a level with no render or no
         // texture set is dropped, and the structure is kept even if every level is dropped.
-        foreach (StructureLevel sl in temp.structure_levels)
+        foreach (StructureLevel sl in structure.structure_levels)
         {
             GameObject lvl = new GameObject(sl.level_value.ToString());
             // Components are added before the checks that follow, so a rejected level has to be
@@ -86,13 +86,13 @@ public class StructureCache : MonoBehaviour
             }
             mesh.uv = uv.ToArray();
 
-            var normel = new List<Vector3>();
+            var normals = new List<Vector3>();
             foreach (float[] v in meshData.mesh_normals)
             {
                 Vector3 mv = new Vector3(v[0], v[1], v[2]);
-                normel.Add(mv);
+                normals.Add(mv);
             }
-            mesh.normals = normel.ToArray();
+            mesh.normals = normals.ToArray();
 
             Material mat = GetMaterial(result.render_texture_set[0].texture_data.texture_id, result.render_texture_set[0].texture_data.texture_transparent);
 
@@ -107,16 +107,16 @@ public class StructureCache : MonoBehaviour
             foreach (int c in result.render_children)
             {
                 // A dangling child id is skipped, like a child without a texture set.
-                RenderData temp1 = g.Renders.GetValueOrDefault(c);
-                if (temp1 == null)
+                RenderData childRender = g.Renders.GetValueOrDefault(c);
+                if (childRender == null)
                 {
                     continue;
                 }
 
-                MeshData meshData2 = g.Meshes.GetValueOrDefault(temp1.render_template.template_mesh.mesh_set[0].polymesh_id) ?? new MeshData();
+                MeshData meshData2 = g.Meshes.GetValueOrDefault(childRender.render_template.template_mesh.mesh_set[0].polymesh_id) ?? new MeshData();
 
                 // Children without a texture set are skipped with no object created.
-                if (temp1.render_has_texture_set)
+                if (childRender.render_has_texture_set)
                 {
                     GameObject child = new GameObject(c.ToString());
                     child.AddComponent<MeshFilter>();
@@ -144,22 +144,22 @@ public class StructureCache : MonoBehaviour
                     }
                     mesh1.uv = uv1.ToArray();
 
-                    var normel1 = new List<Vector3>();
+                    var normals1 = new List<Vector3>();
                     foreach (float[] v in meshData2.mesh_normals)
                     {
                         Vector3 mv = new Vector3(v[0], v[1], v[2]);
-                        normel1.Add(mv);
+                        normals1.Add(mv);
                     }
-                    mesh1.normals = normel1.ToArray();
+                    mesh1.normals = normals1.ToArray();
 
-                    Material mat1 = GetMaterial(temp1.render_texture_set[0].texture_data.texture_id, temp1.render_texture_set[0].texture_data.texture_transparent);
+                    Material mat1 = GetMaterial(childRender.render_texture_set[0].texture_data.texture_id, childRender.render_texture_set[0].texture_data.texture_transparent);
 
                     child.GetComponent<MeshRenderer>().materials = new Material[1] { mat1 };
 
                     // The child position is the parent render_loc plus its own, computed in world
                     // space before parenting, so render_loc is read even when render_has_loc is
                     // not 1. For example, (10,0,5) plus (1,2,0) gives (11,2,5).
-                    child.transform.position = new Vector3(result.render_loc[0], result.render_loc[1], result.render_loc[2]) + new Vector3(temp1.render_loc[0], temp1.render_loc[1], temp1.render_loc[2]);
+                    child.transform.position = new Vector3(result.render_loc[0], result.render_loc[1], result.render_loc[2]) + new Vector3(childRender.render_loc[0], childRender.render_loc[1], childRender.render_loc[2]);
                     child.transform.parent = lvl.transform;
                     child.AddComponent<MeshCollider>();
                     child.GetComponent<MeshCollider>().sharedMesh = mesh1;
@@ -190,25 +190,25 @@ public class StructureCache : MonoBehaviour
 
         // Same lookup pattern as structures, but it uses Statics and has a single render instead
         // of levels.
-        StaticData temp = g.GetComponent<GameLoader>().Statics.GetValueOrDefault(System.Convert.ToInt32(filePath));
+        StaticData staticData = g.Statics.GetValueOrDefault(System.Convert.ToInt32(filePath));
 
-        if(temp == null)
+        if(staticData == null)
         {
             return null;
         }
 
-        RenderData result = g.GetComponent<GameLoader>().Renders.GetValueOrDefault(temp.obj_render_object);
+        RenderData result = g.Renders.GetValueOrDefault(staticData.obj_render_object);
 
         if (result == null || !result.render_has_texture_set)
         {
             return null;
         }
 
-        GameObject obj = new GameObject(temp.obj_name);
+        GameObject obj = new GameObject(staticData.obj_name);
         obj.AddComponent<MeshFilter>();
         obj.AddComponent<MeshRenderer>();
 
-        MeshData meshData = g.GetComponent<GameLoader>().Meshes.GetValueOrDefault(result.render_template.template_mesh.mesh_set[0].polymesh_id) ?? new MeshData();
+        MeshData meshData = g.Meshes.GetValueOrDefault(result.render_template.template_mesh.mesh_set[0].polymesh_id) ?? new MeshData();
 
         //Create Obj
         Mesh mesh = new Mesh();
@@ -233,13 +233,13 @@ public class StructureCache : MonoBehaviour
         }
         mesh.uv = uv.ToArray();
 
-        var normel = new List<Vector3>();
+        var normals = new List<Vector3>();
         foreach (float[] v in meshData.mesh_normals)
         {
             Vector3 mv = new Vector3(v[0], v[1], v[2]);
-            normel.Add(mv);
+            normals.Add(mv);
         }
-        mesh.normals = normel.ToArray();
+        mesh.normals = normals.ToArray();
 
         Material mat = GetMaterial(result.render_texture_set[0].texture_data.texture_id, result.render_texture_set[0].texture_data.texture_transparent);
 
@@ -252,15 +252,15 @@ public class StructureCache : MonoBehaviour
 
         foreach (int c in result.render_children)
         {
-            RenderData temp1 = g.Renders.GetValueOrDefault(c);
-            if (temp1 == null)
+            RenderData childRender = g.Renders.GetValueOrDefault(c);
+            if (childRender == null)
             {
                 continue;
             }
 
-            MeshData meshData2 = g.Meshes.GetValueOrDefault(temp1.render_template.template_mesh.mesh_set[0].polymesh_id) ?? new MeshData();
+            MeshData meshData2 = g.Meshes.GetValueOrDefault(childRender.render_template.template_mesh.mesh_set[0].polymesh_id) ?? new MeshData();
 
-            if (temp1.render_has_texture_set)
+            if (childRender.render_has_texture_set)
             {
                 GameObject child = new GameObject(c.ToString());
                 child.AddComponent<MeshFilter>();
@@ -288,19 +288,19 @@ public class StructureCache : MonoBehaviour
                 }
                 mesh1.uv = uv1.ToArray();
 
-                var normel1 = new List<Vector3>();
+                var normals1 = new List<Vector3>();
                 foreach (float[] v in meshData2.mesh_normals)
                 {
                     Vector3 mv = new Vector3(v[0], v[1], v[2]);
-                    normel1.Add(mv);
+                    normals1.Add(mv);
                 }
-                mesh1.normals = normel1.ToArray();
+                mesh1.normals = normals1.ToArray();
 
-                Material mat1 = GetMaterial(temp1.render_texture_set[0].texture_data.texture_id, temp1.render_texture_set[0].texture_data.texture_transparent);
+                Material mat1 = GetMaterial(childRender.render_texture_set[0].texture_data.texture_id, childRender.render_texture_set[0].texture_data.texture_transparent);
 
                 child.GetComponent<MeshRenderer>().materials = new Material[1] { mat1 };
 
-                child.transform.position = new Vector3(result.render_loc[0], result.render_loc[1], result.render_loc[2]) + new Vector3(temp1.render_loc[0], temp1.render_loc[1], temp1.render_loc[2]);
+                child.transform.position = new Vector3(result.render_loc[0], result.render_loc[1], result.render_loc[2]) + new Vector3(childRender.render_loc[0], childRender.render_loc[1], childRender.render_loc[2]);
                 // Statics parent their children directly to the root object.
                 child.transform.parent = obj.transform;
                 child.AddComponent<MeshCollider>();
