@@ -26,7 +26,7 @@ public class ZoneGenerator : MonoBehaviour
         if (jsonFile != null)
         {
             // Deserialize the JSON into the ZoneData object
-            zoneData = Newtonsoft.Json.JsonConvert.DeserializeObject<ZoneData>(jsonFile.text);
+            zoneData = JsonConvert.DeserializeObject<ZoneData>(jsonFile.text);
             
             if (zoneData == null)
             {
@@ -104,8 +104,8 @@ public class ZoneGenerator : MonoBehaviour
                     // X spans plus or minus the minor radius and Z plus or minus the major radius,
                     // matching the offset used to centre the terrain.
                     float randomX = UnityEngine.Random.Range(zoneData.zone_minor_radius * -1, zoneData.zone_minor_radius);
-                    float randomY = UnityEngine.Random.Range(zoneData.zone_major_radius * -1, zoneData.zone_major_radius);
-                    Vector3 randomLocInZone = new Vector3(randomX,0,randomY);
+                    float randomZ = UnityEngine.Random.Range(zoneData.zone_major_radius * -1, zoneData.zone_major_radius);
+                    Vector3 randomLocInZone = new Vector3(randomX,0,randomZ);
 
                     // SampleHeight returns height relative to the terrain's own position, so the
                     // terrain's Y is assumed to equal the parent's.
@@ -115,8 +115,6 @@ public class ZoneGenerator : MonoBehaviour
                 }
             }
         }
-
-        return;
     }
 
     
@@ -244,17 +242,17 @@ public class ZoneGenerator : MonoBehaviour
 
                 for (int i = 0; i < terrainLayers.Count; i++)
                 {
-                    List<double> texturePrio = layerTextures[i];
+                    List<double> textureEntry = layerTextures[i];
                     // Entry format used here: [0] texture id, [1] min height, [2] max height, [3]
                     // and [4] tile size, [5] maximum alpha.
-                    float minHProcent = (float)texturePrio[1];
-                    float maxHProcent = (float)texturePrio[2];
-                    float maxTextureAphla = (float)texturePrio[5]; // the maximum alpha for that layer
+                    float minHeight = (float)textureEntry[1];
+                    float maxHeight = (float)textureEntry[2];
+                    float maxTextureAlpha = (float)textureEntry[5]; // the maximum alpha for that layer
 
                     // Compute this layer's weight: if the height lies within [hMin, hMax],
                     // then linearly interpolate its contribution.
-                    float weight = Mathf.Clamp01((normalizedHeight - minHProcent) / (maxHProcent - minHProcent));
-                    weight *= maxTextureAphla;
+                    float weight = Mathf.Clamp01((normalizedHeight - minHeight) / (maxHeight - minHeight));
+                    weight *= maxTextureAlpha;
                     layerWeights[i] = weight;
                     totalWeight += weight;
                 }
